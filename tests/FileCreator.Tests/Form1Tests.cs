@@ -267,5 +267,17 @@ namespace FileCreator.Tests
             Assert.Equal("8", Application.UserAppDataRegistry.GetValue("FileSize"));
             Assert.Equal(1, Application.UserAppDataRegistry.GetValue("FileSizeScale"));
         }
+
+        [Fact]
+        public void P10_StoredPlacementComesBack()
+        {
+            var stored = new FormSettings { Left = 20, Top = 30, Width = 900, Height = 400, WindowState = FormWindowState.Normal };
+            Application.UserAppDataRegistry.SetValue("Form1", StringSerializer.Serialize(stored));
+            FormRunner.Run(r =>
+            {
+                Assert.Equal(900, r.Form.Width);
+                Assert.Equal(400, r.Form.Height);
+            });
+        }
     }
 }
