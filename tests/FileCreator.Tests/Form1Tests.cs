@@ -191,6 +191,27 @@ namespace FileCreator.Tests
         }
 
         [Fact]
+        public void P6_SizesFromTwoGibibytesUpAreWritten()
+        {
+            FormRunner.Run(r =>
+            {
+                string folder = r.Fill("1", "2097152", "2097153", "16777216", "1024");
+                bool seen = false;
+                r.Start(() =>
+                {
+                    seen = Names(folder).Length == 1;
+                    if (seen)
+                    {
+                        r.Click("cancelProgress");
+                    }
+                    return seen;
+                });
+                Assert.True(seen);
+                Assert.Empty(Names(folder));
+            });
+        }
+
+        [Fact]
         public void P7_PauseHoldsTheRunUntilResumed()
         {
             FormRunner.Run(r =>
