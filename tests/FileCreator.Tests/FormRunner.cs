@@ -23,12 +23,13 @@ namespace FileCreator.Tests
 
         private Exception error;
 
-        public static FormRunner Run(Action<FormRunner> steps)
+        public static void Run(Action<FormRunner> steps)
         {
             var runner = new FormRunner();
             var thread = new Thread(() =>
             {
-                Application.ThreadException += (s, e) => runner.error = runner.error ?? e.Exception;
+                ThreadExceptionEventHandler onError = (s, e) => runner.error = runner.error ?? e.Exception;
+                Application.ThreadException += onError;
                 runner.Form = new Form1();
                 var answered = new HashSet<Form>();
                 var boxes = new System.Windows.Forms.Timer { Interval = 20 };
@@ -55,6 +56,7 @@ namespace FileCreator.Tests
                 };
                 Application.Run(runner.Form);
                 boxes.Dispose();
+                Application.ThreadException -= onError;
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -63,7 +65,6 @@ namespace FileCreator.Tests
             {
                 ExceptionDispatchInfo.Capture(runner.error).Throw();
             }
-            return runner;
         }
 
         public T Find<T>(string name) where T : Control
@@ -83,8 +84,9 @@ namespace FileCreator.Tests
 
         /// <summary>
         /// Clicks Start with step called on each timer tick of the run until it returns true. The
-        /// timer ticks on to the end of the run: under Mono, Application.DoEvents waits up to the
-        /// next tick of any timer, so a short one keeps the run going at its own pace.
+        /// timer ticks on to the end of the run: once a process has run one message loop, Mono's
+        /// Application.DoEvents can wait for the next timer tick, so a short one keeps the run
+        /// going at its own pace.
         /// </summary>
         public void Start(Func<bool> step)
         {

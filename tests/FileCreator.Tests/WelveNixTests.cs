@@ -75,7 +75,7 @@ namespace FileCreator.Tests
             Assert.Equal(RegexOptions.None, StringHelper.ConvertRxOptionsFromString("g"));
 
             string special = @"a\b+c?d.e*f^g$h(i)j[k]l{m}n|o";
-            Assert.True(Regex.IsMatch(special, "^" + StringHelper.EscapeRxCharacters(special) + "$"));
+            Assert.Matches("^" + StringHelper.EscapeRxCharacters(special) + "$", special);
         }
 
         [Fact]
