@@ -184,9 +184,17 @@ namespace FileCreator.Tests
                 r.Set("textBox1", "3");
                 r.Click("button1");
 
-                Assert.Equal(new[] { "Error", "Error" }, r.Boxes);
+                r.Set("textBox1", string.Empty);
+                r.Click("button1");
+
+                r.Set("textBox1", "6");
+                r.Set("fileNamesFiles", Path.Combine(folder, "missing.txt"));
+                r.Click("button1");
+
+                Assert.Equal(new[] { "Error", "Error", "Error", "Error" }, r.Boxes);
                 Assert.Empty(Names(folder));
                 Assert.True(r.Find<Button>("button1").Enabled);
+                Assert.True(r.Find<Button>("quit").Enabled);
             });
         }
 

@@ -106,7 +106,7 @@ namespace FileCreator.Tests
                 Assert.False(StringHelper.IsValidEMailAddress(bad), bad);
             }
 
-            Assert.Equal(StringHelper.GenerateHash("abc"), StringHelper.GenerateHash("abc"));
+            Assert.Equal("900150983CD24FB0D6963F7D28E17F72", StringHelper.GenerateHash("abc"));
             Assert.NotEqual(StringHelper.GenerateHash("abc"), StringHelper.GenerateHash("abd"));
         }
     }

@@ -179,7 +179,7 @@ namespace WelveNix.Core
         public static string GenerateHash(string input)
         {
             MD5 hash = new MD5CryptoServiceProvider();
-            return Encoding.Default.GetString(hash.ComputeHash(Encoding.Default.GetBytes(input)));
+            return BitConverter.ToString(hash.ComputeHash(Encoding.Default.GetBytes(input))).Replace("-", string.Empty);
         }
 
         public static string GenerateMatchCode(string matchCode)

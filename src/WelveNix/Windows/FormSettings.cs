@@ -45,7 +45,8 @@ namespace WelveNix.Windows
         {
             var settings = new FormSettings();
 
-            settings.WindowState = form.WindowState;
+            // A form closed while minimized comes back in its normal state, not hidden.
+            settings.WindowState = form.WindowState == FormWindowState.Minimized ? FormWindowState.Normal : form.WindowState;
 
             if (form.WindowState != FormWindowState.Normal)
             {
