@@ -28,35 +28,44 @@ namespace FileCreator.Tests
             var runner = new FormRunner();
             var thread = new Thread(() =>
             {
-                ThreadExceptionEventHandler onError = (s, e) => runner.error = runner.error ?? e.Exception;
-                Application.ThreadException += onError;
-                runner.Form = new Form1();
-                var answered = new HashSet<Form>();
-                var boxes = new System.Windows.Forms.Timer { Interval = 20 };
-                boxes.Tick += (s, e) =>
+                // A form that cannot be made, such as with no display, fails the test rather
+                // than leaving its steps unrun.
+                try
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != runner.Form && answered.Add(f)).ToArray())
+                    ThreadExceptionEventHandler onError = (s, e) => runner.error = runner.error ?? e.Exception;
+                    Application.ThreadException += onError;
+                    runner.Form = new Form1();
+                    var answered = new HashSet<Form>();
+                    var boxes = new System.Windows.Forms.Timer { Interval = 20 };
+                    boxes.Tick += (s, e) =>
                     {
-                        runner.Boxes.Add(box.Text);
-                        runner.Answer(box);
-                    }
-                };
-                boxes.Start();
-                runner.Form.Shown += (s, e) =>
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != runner.Form && answered.Add(f)).ToArray())
+                        {
+                            runner.Boxes.Add(box.Text);
+                            runner.Answer(box);
+                        }
+                    };
+                    boxes.Start();
+                    runner.Form.Shown += (s, e) =>
+                    {
+                        try
+                        {
+                            steps(runner);
+                        }
+                        catch (Exception ex)
+                        {
+                            runner.error = ex;
+                        }
+                        runner.Form.Close();
+                    };
+                    Application.Run(runner.Form);
+                    boxes.Dispose();
+                    Application.ThreadException -= onError;
+                }
+                catch (Exception ex)
                 {
-                    try
-                    {
-                        steps(runner);
-                    }
-                    catch (Exception ex)
-                    {
-                        runner.error = ex;
-                    }
-                    runner.Form.Close();
-                };
-                Application.Run(runner.Form);
-                boxes.Dispose();
-                Application.ThreadException -= onError;
+                    runner.error = ex;
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
