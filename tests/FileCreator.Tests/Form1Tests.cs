@@ -63,7 +63,7 @@ namespace FileCreator.Tests
                 Assert.Equal("kept", r.Find<TextBox>("baseFileName").Text);
                 Assert.Equal(".dat", r.Find<TextBox>("fileExtension").Text);
                 Assert.Equal("12", r.Find<TextBox>("fileSize").Text);
-                Assert.Equal("34", r.Find<TextBox>("textBox1").Text);
+                Assert.Equal("34", r.Find<TextBox>("fileSize2").Text);
                 Assert.Equal("2048", r.Find<TextBox>("bufferSize").Text);
                 Assert.Equal(3, r.Find<ComboBox>("fileSizeScale").SelectedIndex);
             });
@@ -77,17 +77,17 @@ namespace FileCreator.Tests
                 r.Fill("2", "50", "60", "1024", "1000");
                 Assert.Equal("50 KB-60 KB / 100 KB-120 KB", r.Find<Label>("summaryFileSize").Text);
                 Assert.Equal("1 signature, 49-59 blocks [1 KB], 1 additional blocks ", r.Find<Label>("blocksLabel").Text);
-                Assert.True(r.Find<Button>("button1").Enabled);
+                Assert.True(r.Find<Button>("start").Enabled);
 
                 r.Set("bufferSize", "0");
                 Assert.Equal(Color.Red, r.Find<Label>("summaryFileSize").ForeColor);
                 Assert.Equal(Color.Red, r.Find<Label>("blocksLabel").ForeColor);
-                Assert.False(r.Find<Button>("button1").Enabled);
+                Assert.False(r.Find<Button>("start").Enabled);
 
                 r.Set("bufferSize", "1024");
-                r.Set("textBox1", "6x");
+                r.Set("fileSize2", "6x");
                 Assert.Equal(Color.Red, r.Find<Label>("summaryFileSize").ForeColor);
-                Assert.False(r.Find<Button>("button1").Enabled);
+                Assert.False(r.Find<Button>("start").Enabled);
             });
         }
 
@@ -135,7 +135,7 @@ namespace FileCreator.Tests
                 };
                 r.Click("browseForFileNamesFile");
                 Assert.Equal(new[] { "Choose name file" }, r.Boxes);
-                Assert.Equal(namesFile, r.Find<TextBox>("fileNamesFiles").Text);
+                Assert.Equal(namesFile, r.Find<TextBox>("fileNamesFile").Text);
             });
         }
 
@@ -145,11 +145,11 @@ namespace FileCreator.Tests
             FormRunner.Run(r =>
             {
                 string folder = r.Fill("3", "4", "6", "1024", "512");
-                r.Click("button1");
+                r.Click("start");
                 Assert.Equal(new[] { "Completed" }, r.Boxes);
                 Assert.Equal(new[] { "data1.bin", "data2.bin", "data3.bin" }, Names(folder));
                 AssertSizes(folder, 4096, 6144);
-                Assert.True(r.Find<Button>("button1").Enabled);
+                Assert.True(r.Find<Button>("start").Enabled);
             });
         }
 
@@ -161,8 +161,8 @@ namespace FileCreator.Tests
             FormRunner.Run(r =>
             {
                 string folder = r.Fill("3", "4", "6", "1024", "512");
-                r.Set("fileNamesFiles", namesFile);
-                r.Click("button1");
+                r.Set("fileNamesFile", namesFile);
+                r.Click("start");
                 string[] names = Names(folder);
                 Assert.Equal(3, names.Length);
                 Assert.All(names, n => Assert.Matches("^(alpha|beta)[12]?\\.bin$", n));
@@ -178,22 +178,22 @@ namespace FileCreator.Tests
             {
                 string folder = r.Fill("3", "4", "6", "1024", "512");
                 r.Set("baseFileName", string.Empty);
-                r.Click("button1");
+                r.Click("start");
 
                 r.Set("baseFileName", "data");
-                r.Set("textBox1", "3");
-                r.Click("button1");
+                r.Set("fileSize2", "3");
+                r.Click("start");
 
-                r.Set("textBox1", string.Empty);
-                r.Click("button1");
+                r.Set("fileSize2", string.Empty);
+                r.Click("start");
 
-                r.Set("textBox1", "6");
-                r.Set("fileNamesFiles", Path.Combine(folder, "missing.txt"));
-                r.Click("button1");
+                r.Set("fileSize2", "6");
+                r.Set("fileNamesFile", Path.Combine(folder, "missing.txt"));
+                r.Click("start");
 
                 Assert.Equal(new[] { "Error", "Error", "Error", "Error" }, r.Boxes);
                 Assert.Empty(Names(folder));
-                Assert.True(r.Find<Button>("button1").Enabled);
+                Assert.True(r.Find<Button>("start").Enabled);
                 Assert.True(r.Find<Button>("quit").Enabled);
             });
         }

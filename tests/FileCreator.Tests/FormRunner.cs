@@ -121,7 +121,7 @@ namespace FileCreator.Tests
                 busy = false;
             };
             timer.Start();
-            this.Click("button1");
+            this.Click("start");
             timer.Dispose();
         }
 
@@ -135,11 +135,11 @@ namespace FileCreator.Tests
             this.Set("folderName", folder + "\\");
             this.Set("baseFileName", "data");
             this.Set("fileExtension", ".bin");
-            this.Set("fileNamesFiles", string.Empty);
+            this.Set("fileNamesFile", string.Empty);
             this.Find<ComboBox>("fileSizeScale").SelectedIndex = 1;
             this.Set("numFiles", numFiles);
             this.Set("fileSize", lower);
-            this.Set("textBox1", upper);
+            this.Set("fileSize2", upper);
             this.Set("bufferSize", blockSize);
             this.Set("signatureBlockSize", signatureSize);
             return folder;
