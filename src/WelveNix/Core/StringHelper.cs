@@ -34,9 +34,7 @@ namespace WelveNix.Core
             using (var stream = new MemoryStream())
             {
                 formatter.Serialize(stream, o);
-                Byte[] bytes = stream.ToArray();
-                string s = Convert.ToBase64String(bytes);
-                return s;
+                return Convert.ToBase64String(stream.ToArray());
             }
         }
 
