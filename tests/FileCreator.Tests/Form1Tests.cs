@@ -46,7 +46,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P1_SettingsComeBackFromTheRegistry()
+        public void SettingsComeBackFromTheRegistry()
         {
             Application.UserAppDataRegistry.SetValue("FolderName", "/srv/kept\\");
             Application.UserAppDataRegistry.SetValue("BaseFileName", "kept");
@@ -70,7 +70,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P2_PreviewShowsSizesAndBlocksAndTurnsRedOnBadInput()
+        public void PreviewShowsSizesAndBlocksAndTurnsRedOnBadInput()
         {
             FormRunner.Run(r =>
             {
@@ -92,7 +92,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P3_NumberBoxesSwallowNonDigitsAndPastesAreStripped()
+        public void NumberBoxesSwallowNonDigitsAndPastesAreStripped()
         {
             FormRunner.Run(r =>
             {
@@ -109,7 +109,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P4_BrowsedFolderEndsInBackslash()
+        public void BrowsedFolderEndsInBackslash()
         {
             string folder = FormRunner.NewFolder();
             FormRunner.Run(r =>
@@ -122,7 +122,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P5_NamesFileIsChosenInTheFileChooser()
+        public void NamesFileIsChosenInTheFileChooser()
         {
             string namesFile = Path.Combine(FormRunner.NewFolder(), "names.txt");
             File.WriteAllText(namesFile, "alpha;beta;");
@@ -140,7 +140,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P6_CreatesNumberedFilesOfRandomSize()
+        public void CreatesNumberedFilesOfRandomSize()
         {
             FormRunner.Run(r =>
             {
@@ -154,7 +154,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P6_NamesFromTheNamesFileGetANumberWhenTaken()
+        public void NamesFromTheNamesFileGetANumberWhenTaken()
         {
             string namesFile = Path.Combine(FormRunner.NewFolder(), "names.txt");
             File.WriteAllText(namesFile, "alpha;beta;");
@@ -172,7 +172,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P6_FieldRulesStopTheRunWithAnError()
+        public void FieldRulesStopTheRunWithAnError()
         {
             FormRunner.Run(r =>
             {
@@ -199,7 +199,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P6_SizesFromTwoGibibytesUpAreWritten()
+        public void SizesFromTwoGibibytesUpAreWritten()
         {
             FormRunner.Run(r =>
             {
@@ -220,7 +220,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P7_PauseHoldsTheRunUntilResumed()
+        public void PauseHoldsTheRunUntilResumed()
         {
             FormRunner.Run(r =>
             {
@@ -258,7 +258,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P8_CancelStopsTheRunAndLeavesNoUnfinishedFile()
+        public void CancelStopsTheRunAndLeavesNoUnfinishedFile()
         {
             FormRunner.Run(r =>
             {
@@ -275,7 +275,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P9_ClosingIsRefusedDuringARunAndSettingsAreWrittenOnClose()
+        public void ClosingIsRefusedDuringARunAndSettingsAreWrittenOnClose()
         {
             bool openAfterClose = false;
             FormRunner.Run(r =>
@@ -298,7 +298,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void P10_StoredPlacementComesBack()
+        public void StoredPlacementComesBack()
         {
             var stored = new FormSettings { Left = 20, Top = 30, Width = 900, Height = 400, WindowState = FormWindowState.Normal };
             Application.UserAppDataRegistry.SetValue("Form1", StringSerializer.Serialize(stored));

@@ -14,7 +14,7 @@ namespace FileCreator.Tests
     public class WelveNixTests
     {
         [Fact]
-        public void L1_FileSizesAndTimeSpans()
+        public void FileSizesAndTimeSpans()
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Assert.Equal("1,000 Bytes", StringHelper.FormatFileSize(1000));
@@ -33,7 +33,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void L2_BinaryTextRoundTrip()
+        public void BinaryTextRoundTrip()
         {
             var dictionary = new StringDictionary { { "name", "value" }, { "empty", null } };
             var back = Assert.IsType<StringDictionary>(StringHelper.DeserializeFromString(StringHelper.SerializeToString(dictionary)));
@@ -51,7 +51,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void L3_XmlTextRoundTrip()
+        public void XmlTextRoundTrip()
         {
             var settings = new FormSettings { Left = 1, Top = 2, Width = 300, Height = 400, WindowState = FormWindowState.Maximized };
             string text = StringSerializer.Serialize(settings);
@@ -63,7 +63,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void L4_RegexHelpers()
+        public void RegexHelpers()
         {
             Assert.Equal("x-b-a", StringHelper.RXReplace("a-b-a", "A", "x", "i"));
             Assert.Equal("x-b-x", StringHelper.RXReplace("a-b-a", "a", "x", "g"));
@@ -79,7 +79,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void L5_MatchCodes()
+        public void MatchCodes()
         {
             Assert.Equal("hello_world_", StringHelper.GenerateMatchCode("Hello World!"));
             Assert.Equal("_lives", StringHelper.GenerateMatchCode(string.Empty, "9Lives"));
@@ -92,7 +92,7 @@ namespace FileCreator.Tests
         }
 
         [Fact]
-        public void L6_TextHelpers()
+        public void TextHelpers()
         {
             Assert.Equal(new[] { "a", "", "b" }, StringHelper.SplitEx("a::::b::", "::"));
             Assert.Null(StringHelper.SplitEx(string.Empty, "::"));
