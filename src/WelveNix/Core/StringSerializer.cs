@@ -11,22 +11,22 @@ namespace WelveNix.Core
 		/// </summary>
 		public static string Serialize(object o) 
 		{
-			var xmlSrlzr = new XmlSerializer(o.GetType());
+			var serializer = new XmlSerializer(o.GetType());
 
 			using (var sw = new StringWriter())
 			{
-				xmlSrlzr.Serialize(sw, o);
+				serializer.Serialize(sw, o);
 				return sw.ToString();
 			}
 		}
 
 		public static string Serialize(object o, Type type)
 		{
-			var xmlSrlzr = new XmlSerializer(type);
+			var serializer = new XmlSerializer(type);
 
 			using (var sw = new StringWriter())
 			{
-				xmlSrlzr.Serialize(sw, o);
+				serializer.Serialize(sw, o);
 				return sw.ToString();
 			}
 		}
@@ -36,11 +36,11 @@ namespace WelveNix.Core
 		/// </summary>
         public static object Deserialize(string o, Type type)
 		{
-            var xmlSrlzr = new XmlSerializer(type);
+            var serializer = new XmlSerializer(type);
 				
 			using (var sr = new StringReader(o))
 			{
-			    return xmlSrlzr.Deserialize(sr);
+			    return serializer.Deserialize(sr);
 			}
 		}
 	}
